@@ -1,0 +1,40 @@
+using UnityEngine;
+using Holoville.HOTween;
+
+public class HasteEffect : MonoBehaviour {
+	
+	public GameObject playerGhostPrefab;
+	public float spawnRate;
+	
+	private Player p;
+	private float counter;
+	
+	void Start () 
+	{
+		p = GetComponent<Player>();
+		counter = 0;
+	}
+	
+	void Update () 
+	{
+		// The counter only builds while hasted and moving; any pause resets it, so a ghost needs
+		// spawnRate seconds of unbroken movement.
+		if(p.IsHasted && p.IsMoving)
+		{
+			counter+=Time.deltaTime;
+			// Strictly greater, so a ghost spawns on the first frame after spawnRate seconds have
+			// built up.
+			if(counter>spawnRate)
+			{
+				counter = 0;
+				Instantiate(playerGhostPrefab, transform.position, Quaternion.identity);
+			}
+		}
+		else
+		{
+			counter = 0;
+		}
+	}
+	
+	
+}
