@@ -372,6 +372,7 @@ public class Player : MonoBehaviour {
           this.audio.clip = storedPowerStatusSFX;
           this.audio.Play();
           storedPowerUps++;
+          other.gameObject.GetComponent<StoredPowerEffect>().enabled = true;
           Destroy(other.gameObject, 0.2f);
           GameObject instance3 = Instantiate(statusEffect, transform.position, Quaternion.identity) as GameObject;
           instance3.transform.parent = transform;

@@ -46,7 +46,7 @@ public class SquashStretch : MonoBehaviour {
   /// Vertical moves squash, horizontal moves stretch. Rewind restarts a sequence that is still
   /// playing.
   /// </summary>
-  public void Animate(bool vertical) {
+  public void Animate(bool vertical = false) {
     if (vertical) {
       this.vertSandS.Rewind();
       this.vertSandS.Play();

@@ -5,6 +5,15 @@ public class Tutorial : MonoBehaviour
 {
 	public Texture[] tutorialScreens;
 	
+	// Indexes into tutorialScreens.
+	public const int TUTORIAL_MOVE_KEYS = 0;
+	public const int TUTORIAL_MOVE_iOS = 1;
+	public const int TUTORIAL_REFLECT = 2;
+	public const int TUTORIAL_RELOAD_KEYS = 3;
+	public const int TUTORIAL_RELOAD_iOS = 4;
+	public const int TUTORIAL_POWER_KEYS = 5;
+	public const int TUTORIAL_POWER_iOS = 6;
+	
 	public static Vector3 POSITION_LEFT
 	{
 		get{ return new Vector3(-5.27f, 1.53f, -4.1f); }

@@ -1,0 +1,10 @@
+/// <summary>
+/// Kind of popup; the value indexes Popup.popupTextures.
+/// </summary>
+public enum PopupType {
+	POWER,
+	HASTE,
+	GHOST,
+	POWERUP,
+	ANTIMATTER
+}
