@@ -163,7 +163,6 @@ public static class Scenes
 		shaker.decay = 0.02f;
 		shaker.xShakeAmplitude = shaker.yShakeAmplitude = 0.3f;
 		shaker.occilations = 1.5f;
-		shaker.fuzzyX = shaker.fuzzyY = 0.05f;
 
 		GameObject uiCamera = Make("UI Camera");
 		Add<Camera>(uiCamera);
