@@ -74,6 +74,9 @@ public class GameTests
 		Assert.Contains("#@.....#\n#X######", Play.View);
 
 		Play.Level(1, 8);
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		Assert.Equal(Color.red, enemies[0].renderer.material.color);
+		Assert.Equal(Color.yellow, enemies[1].renderer.material.color);
 		foreach (char key in "ddddddds") Play.Do(key.ToString());
 		Assert.Contains("#.######@#", Play.View);
 		Assert.Contains("Player: red", Play.View);
@@ -105,18 +108,27 @@ public class GameTests
 	}
 
 	[Fact]
-	public void EnemiesTakeActiveTeleports()
+	public void EnemiesTakeActiveTeleportsAndStopAtDoorsAboveTheirLevel()
 	{
 		Play.Level(3, 1);
-		GameObject enemy = (GameObject)Object.Instantiate(Play.Game.enemyPrefab, new Vector3(4, 0, -2), Quaternion.identity);
-		enemy.GetComponent<Enemy>().Type = EnemyType.RIGHT_MOVER;
-		enemy.GetComponent<Enemy>().Level = 1;
-		Program.Run(0.1f);
-		enemy.GetComponent<Enemy>().Move(MoveType.WAIT);
-		Program.Run(0.3f);
-		Assert.Equal(new Vector3(2, 0, -4), enemy.transform.position);
+		Assert.Equal(new Vector3(2, 0, -4), Step(new Vector3(4, 0, -2), EnemyType.RIGHT_MOVER).transform.position);
 		Assert.Contains("#@...t##", Play.View);
 		Assert.Contains("##1...X#", Play.View);
+
+		Play.Level(1, 7);
+		Assert.Equal(new Vector3(2, 0, -3), Step(new Vector3(2, 0, -3), EnemyType.DOWN_MOVER).transform.position);
+	}
+
+	// A level 1 enemy made from the level's prefab, one turn after it starts.
+	static Enemy Step(Vector3 at, EnemyType type)
+	{
+		Enemy enemy = ((GameObject)Object.Instantiate(Play.Game.enemyPrefab, at, Quaternion.identity)).GetComponent<Enemy>();
+		enemy.Type = type;
+		enemy.Level = 1;
+		Program.Run(0.1f);
+		enemy.Move(MoveType.WAIT);
+		Program.Run(0.3f);
+		return enemy;
 	}
 
 	[Fact]
