@@ -61,7 +61,7 @@ namespace Holoville.HOTween
 
 		internal static void TakeOver(Tweener started)
 		{
-			if (!overwrite) return;
+			if (!overwrite || !tweens.Contains(started)) return;
 			foreach (ABSTweenComponent other in tweens.ToArray())
 			{
 				Tweener t = other as Tweener;

@@ -51,7 +51,7 @@ namespace UnityEngine
 			quit = false;
 			fixedTime = 0;
 			Time.time = Time.levelLoadTime = 0;
-			Input.EndFrame();
+			Input.Reset();
 			PlayerPrefs.Reload();
 			Screen.SetResolution(1024, 768, false);
 			Random.generator = new System.Random(1);
@@ -314,7 +314,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.Error.WriteLine(message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
 	}

@@ -49,6 +49,13 @@ namespace UnityEngine
 			down.Clear();
 			clicked = null;
 		}
+
+		internal static void Reset()
+		{
+			EndFrame();
+			pending.Clear();
+			pendingClick = null;
+		}
 	}
 
 	/// <summary>

@@ -37,8 +37,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
-
 		/// <summary>
 		/// The renderer's own material; Instantiate gives each clone a copy.
 		/// </summary>
