@@ -45,7 +45,7 @@ public class GameTests
 	public void DoorStopsLowerLevelsAndOpensForItsLevel()
 	{
 		Play.Level(1, 3);
-		foreach (string key in new[] { "d", "d", "z", "z", "d", "d", "d", "d", "s" }) Play.Do(key);
+		Play.Keys("ddzzdddds");
 		Assert.Contains("#......@#\n#######A#", Play.View);
 		Play.Do("r");
 		for (int i = 0; i < 6; i++) Play.Do("d");
@@ -68,7 +68,7 @@ public class GameTests
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Tutorial"));
 
 		Play.Level(1, 5);
-		foreach (string key in new[] { "d", "d", "d", "d", "d", "s", "a", "a", "a", "a" }) Play.Do(key);
+		Play.Keys("dddddsaaaa");
 		Assert.Contains("Player: yellow", Play.View);
 		Play.Do("a");
 		Assert.Contains("#@.....#\n#X######", Play.View);
@@ -77,7 +77,7 @@ public class GameTests
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		Assert.Equal(Color.red, enemies[0].renderer.material.color);
 		Assert.Equal(Color.yellow, enemies[1].renderer.material.color);
-		foreach (char key in "ddddddds") Play.Do(key.ToString());
+		Play.Keys("ddddddds");
 		Assert.Contains("#.######@#", Play.View);
 		Assert.Contains("Player: red", Play.View);
 	}
@@ -135,7 +135,7 @@ public class GameTests
 	public void HasteStepsTwoTilesForItsTurnsWithARedCounterAndAfterImages()
 	{
 		Play.Level(2, 5);
-		foreach (string key in new[] { "d", "d", "d", "s" }) Play.Do(key, 0.8f);
+		Play.Keys("ddds", 0.8f);
 		Assert.Contains("Haste 4 (red)", Play.View);
 		Assert.NotNull(GameObject.Find("StatusEffect(Clone)"));
 		Play.Do("d", 0.15f);
@@ -273,7 +273,7 @@ public class GameTests
 	public void ExitLiftsThePlayerSavesProgressAndShowsTheDialogButtons()
 	{
 		Play.Level(1, 1, "1_2=2");
-		foreach (char key in "ddddssaaa") Play.Do(key.ToString());
+		Play.Keys("ddddssaaa");
 		Play.Do("a", 0.5f);
 		Assert.True(Play.Player.transform.position.y > 5);
 		Program.Run(1);

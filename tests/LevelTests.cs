@@ -20,7 +20,7 @@ public class LevelTests
 	{
 		string[] wl = level.Split('-');
 		Play.Level(int.Parse(wl[0]), int.Parse(wl[1]));
-		foreach (char move in moves) Play.Do(move.ToString());
+		Play.Keys(moves);
 		Program.Run(1.5f);
 		if (level == "5-10") Assert.Contains("== End ==", Play.View);
 		else Assert.Contains("Dialog: ", Play.View);

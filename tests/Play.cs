@@ -40,6 +40,14 @@ static class Play
 		Program.Run(seconds);
 	}
 
+	/// <summary>
+	/// One key a letter (w a s d z p r), each followed by its frames.
+	/// </summary>
+	public static void Keys(string keys, float seconds = 0.5f)
+	{
+		foreach (char key in keys) Do(key.ToString(), seconds);
+	}
+
 	public static string View { get { return Program.View(); } }
 	public static GameController Game { get { return GameObject.Find("GameManager").GetComponent<GameController>(); } }
 	public static Player Player { get { return GameObject.FindGameObjectWithTag("Player").GetComponent<Player>(); } }
