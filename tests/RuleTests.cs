@@ -55,15 +55,24 @@ public class RuleTests
 		LevelSelectCube played = Play.Get<LevelSelectCube>("LevelSelector_1");
 		LevelSelectCube unlocked = Play.Get<LevelSelectCube>("LevelSelector_2");
 		LevelSelectCube locked = Play.Get<LevelSelectCube>("LevelSelector_3");
-		Assert.Same(played.playedMat, played.renderer.material);
+		Assert.Equal("played", played.renderer.material.name);
 		Assert.Equal(Color.blue, played.renderer.material.color);
 		Assert.True(played.thumb.activeSelf);
-		Assert.Same(unlocked.unplayedMat, unlocked.renderer.material);
+		Assert.Equal("unplayed", unlocked.renderer.material.name);
 		Assert.False(unlocked.thumb.activeSelf);
-		Assert.Same(locked.lockedMat, locked.renderer.material);
+		Assert.Equal("locked", locked.renderer.material.name);
 		Assert.False(locked.thumb.activeSelf);
 		Assert.Equal(0, PlayerPrefs.GetInt("4_3"));
 		Assert.True(PlayerPrefs.HasKey("4_10"));
+
+		// Each cube tweens its own material: world 3's unlocked cube 1 keeps pulsing after cube 2
+		// (unlocked in world 4) is locked again.
+		Play.Do("click WorldSelector_Prev");
+		Color colour = played.renderer.material.color;
+		Program.Run(0.5f);
+		Assert.Equal("unplayed", played.renderer.material.name);
+		Assert.NotEqual(colour, played.renderer.material.color);
+		Assert.Equal(Color.white, unlocked.unplayedMat.color);
 	}
 
 	/// <summary>

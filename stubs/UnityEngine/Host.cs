@@ -226,8 +226,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Instantiate: the object with its children and components, every field copied; fields
-		/// pointing into the copied hierarchy point at the clone's parts; each renderer gets its own
-		/// material. OnEnable runs at once, Start on the next frame.
+		/// pointing into the copied hierarchy point at the clone's parts; each renderer copies its
+		/// material on its first read. OnEnable runs at once, Start on the next frame.
 		/// </summary>
 		internal static GameObject Clone(GameObject source)
 		{
@@ -264,7 +264,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 			}
-			if (from is Renderer) ((Renderer)to).material = new Material(((Renderer)from).material);
+			if (from is Renderer) ((Renderer)to).instanced = false;
 			if (from is MeshFilter && ((MeshFilter)from).mesh != null) ((MeshFilter)to).mesh = ((MeshFilter)from).mesh.Copy();
 		}
 

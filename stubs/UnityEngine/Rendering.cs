@@ -37,10 +37,18 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
+		Material shared = new Material();
+		internal bool instanced;
+
 		/// <summary>
-		/// The renderer's own material; Instantiate gives each clone a copy.
+		/// The renderer's own material: the first read after an assignment (or after Instantiate)
+		/// copies the assigned one, which stays as it is.
 		/// </summary>
-		public Material material = new Material();
+		public Material material
+		{
+			get { if (!instanced) { shared = new Material(shared); instanced = true; } return shared; }
+			set { shared = value; instanced = false; }
+		}
 	}
 
 	public class Mesh : Object
