@@ -292,9 +292,9 @@ public class GameController : MonoBehaviour {
 	
 	public void UpdateGUI(int level, int power, int hasted, int ghost, bool antimatter, int sp)
 	{
-		// Each block redraws only when its value changed since the last call, or when
-		// forceUIRefresh is set.
-		if(power != oldGUIData.power || forceUIRefresh)
+		// Each block redraws only when its values changed since the last call, or when
+		// forceUIRefresh is set; the globes block follows both power and level.
+		if(power != oldGUIData.power || level != oldGUIData.level || forceUIRefresh)
 		{
 			if(power >= 0)
 			{

@@ -38,6 +38,11 @@ public class RuleTests
 		Assert.Equal(Color.cyan, gc.ghostCounter.color);
 		gc.UpdateGUI(5, 4, 0, 3, false, 0);
 		Assert.Equal("MAX!", gc.globesCollected.text);
+		// A level change with the same power redraws the globes and the bar's colour.
+		gc.UpdateGUI(3, 4, 0, 3, false, 0);
+		Assert.Equal("4/5", gc.globesCollected.text);
+		Assert.Equal(Color.blue, gc.pbForeground.color);
+		gc.UpdateGUI(5, 4, 0, 3, false, 0);
 
 		// Unchanged values are not redrawn unless a refresh is forced.
 		gc.ghostCounter.text = "stale";
