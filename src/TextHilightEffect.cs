@@ -29,17 +29,6 @@ public class TextHilightEffect : MonoBehaviour
 		// Get the label
 		label = gameObject.GetComponent<UILabel>();
 		originalScale = gameObject.transform.localScale;							// Apply the original scale
-		
-		// Create sequence
-		scaleSequence = new Sequence();												// Create a new tween sequence
-		// Kept after completion so Play can rewind and replay the same sequence.
-		scaleSequence.autoKillOnComplete = false;
-		// Child tweens are paused so they run only through the sequence: up 60 units in x and y
-		// over 0.08 s, then back over 0.08 s.
-		scaleSequence.Append( HOTween.To( gameObject.transform, 0.08f, new TweenParms()	// Scale up with
-			.Prop( "localScale", new Vector3(originalScale.x + 60, originalScale.y + 60, originalScale.z)).Pause() ) );
-		scaleSequence.Append( HOTween.To( gameObject.transform, 0.08f, new TweenParms()	// Scale down with
-			.Prop( "localScale", new Vector3(originalScale.x, originalScale.y, originalScale.z)).Pause() ) );
 	}
 	
 	// Update is called once per frame
@@ -89,8 +78,16 @@ public class TextHilightEffect : MonoBehaviour
 
 			if( scaleEffect )
 			{
-				// Rewind first so a replay starts from the original scale.
-				scaleSequence.Rewind();
+				// Create sequence anew at each Play, as HOTween.Kill() on a level restart kills any
+				// kept one; the last one is killed first so only one pulse runs.
+				if( scaleSequence != null ) scaleSequence.Kill();
+				scaleSequence = new Sequence();												// Create a new tween sequence
+				// Child tweens are paused so they run only through the sequence: up 60 units in x and y
+				// over 0.08 s, then back over 0.08 s.
+				scaleSequence.Append( HOTween.To( gameObject.transform, 0.08f, new TweenParms()	// Scale up with
+					.Prop( "localScale", new Vector3(originalScale.x + 60, originalScale.y + 60, originalScale.z)).Pause() ) );
+				scaleSequence.Append( HOTween.To( gameObject.transform, 0.08f, new TweenParms()	// Scale down with
+					.Prop( "localScale", new Vector3(originalScale.x, originalScale.y, originalScale.z)).Pause() ) );
 				scaleSequence.Play();	// Also make it scale if needed
 			}
 			

@@ -393,5 +393,12 @@ public class GameTests
 		Assert.Equal(Color.yellow, Play.Player.evoEffect.startColor);
 		Assert.True(Play.Player.evoEffect.isPlaying);
 		Assert.Null(GameObject.FindGameObjectWithTag("Stored"));
+
+		// A restart kills every tween; the counters still pulse after it.
+		Play.Keys("rd");
+		Assert.Null(Program.Command("d"));
+		float highest = 0;
+		for (int i = 0; i < 20; i++) { Program.Run(0.02f); highest = System.Math.Max(highest, Play.Game.storedPowerCount.transform.localScale.x); }
+		Assert.True(highest > 60);
 	}
 }
