@@ -30,7 +30,7 @@ public class GameTests
 	public void GlobesEvolveAStepWithoutOneDrainsAndWallsStop()
 	{
 		Play.Level(1, 5);
-		for (int i = 0; i < 4; i++) Play.Do("d");
+		Play.Keys("dddd");
 		Assert.Contains("Globes 4/5", Play.View);
 		Play.Do("d");
 		Assert.Contains("Player: red", Play.View);
@@ -48,7 +48,7 @@ public class GameTests
 		Play.Keys("ddzzdddds");
 		Assert.Contains("#......@#\n#######A#", Play.View);
 		Play.Do("r");
-		for (int i = 0; i < 6; i++) Play.Do("d");
+		Play.Keys("dddddd");
 		Assert.Contains("#######a#", Play.View);
 		Play.Do("s");
 		Assert.Contains("#######@#", Play.View);
@@ -87,7 +87,7 @@ public class GameTests
 	{
 		Play.Level(2, 1);
 		Assert.Contains("#1....#", Play.View);
-		for (int i = 0; i < 4; i++) Play.Do("z");
+		Play.Keys("zzzz");
 		Assert.Contains("#....1#", Play.View);
 		Play.Do("z");
 		Assert.Contains("#....1#", Play.View);
@@ -101,7 +101,7 @@ public class GameTests
 
 		Play.Level(5, 2);
 		Enemy path = GameObject.FindGameObjectWithTag("Enemy").GetComponent<Enemy>();
-		for (int i = 0; i < 4; i++) Play.Do("z");
+		Play.Keys("zzzz");
 		Assert.Equal(Directions.SOUTH, path.currentDir);
 		Play.Do("z");
 		Assert.Contains("#@.#####1X#", Play.View);
@@ -143,7 +143,7 @@ public class GameTests
 		Program.Run(0.4f);
 		Assert.Contains("####..@.o.o#", Play.View);
 		Assert.Contains("Haste 3 (red)", Play.View);
-		for (int i = 0; i < 3; i++) Play.Do("z");
+		Play.Keys("zzz");
 		Assert.Contains("Haste 0   Ghost", Play.View);
 	}
 
@@ -155,9 +155,7 @@ public class GameTests
 		Play.Do("d", 0.8f);
 		Assert.Contains("Ghost 4 (cyan)", Play.View);
 		Assert.Contains("Player: see-through", Play.View);
-		Play.Do("d");
-		Play.Do("d");
-		Play.Do("d");
+		Play.Keys("ddd");
 		Assert.Contains("#...55@..X#", Play.View);
 		Assert.Contains("Ghost 1 (cyan)", Play.View);
 		Play.Do("d");
@@ -202,7 +200,7 @@ public class GameTests
 	public void TeleportPairsLiftThePlayerAndCoolDownBothEnds()
 	{
 		Play.Level(3, 1);
-		for (int i = 0; i < 3; i++) Play.Do("d");
+		Play.Keys("ddd");
 		Play.Do("d", 0.3f);
 		Assert.True(Play.Player.transform.position.y > 5);
 		Program.Run(0.3f);
@@ -223,7 +221,7 @@ public class GameTests
 		Assert.Contains("#@.T#", Play.View);
 		Assert.Contains("#T..t#", Play.View);
 		Assert.Contains("#X....t..#", Play.View);
-		for (int i = 0; i < 3; i++) Play.Do("z");
+		Play.Keys("zzz");
 		Assert.Contains("#@.t#", Play.View);
 		Assert.Contains("#t..T#", Play.View);
 		Assert.Contains("#X....T..#", Play.View);
