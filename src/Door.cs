@@ -26,7 +26,9 @@ public class Door : MonoBehaviour {
 
         if (playerRef == null) {
             // The player is looked up lazily because it may not exist yet when the door starts.
-            playerRef = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
+            if (player != null)
+                playerRef = player.GetComponent<Player>();
         } else if (playerRef != null) {
 
             if (playerRef.evolutionLevel >= PowerLevel && Locked)
@@ -71,7 +73,8 @@ public class Door : MonoBehaviour {
             if (value != powerLevel) {
                 powerLevel = value;
                 // A power level of 0 or below throws an index error here; setting the level always
-                // shows the locked material.
+                // locks the door and shows the locked material, until Update compares levels.
+                locked = true;
                 renderer.material = powerMaterials[powerLevel - 1];
             }
 

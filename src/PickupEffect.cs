@@ -18,6 +18,8 @@ public class PickupEffect : MonoBehaviour {
 	
 	private void OnEffectComplete()
 	{
+		// The material read in Start is this object's own copy, so it goes with the object.
+		Destroy(gameObject.renderer.material);
 		Destroy(gameObject);
 	}
 

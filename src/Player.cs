@@ -321,6 +321,8 @@ public class Player : MonoBehaviour {
           if (other.gameObject.GetComponent<Door>().PowerLevel > evolutionLevel) {
             isMoving = false;
             transform.position = currentPos;
+            // The stopped step still ends the turn, as at a wall.
+            EndMove();
           }
           
           if(IsAntimatter) {

@@ -44,7 +44,10 @@ public class SettingsScreen : MonoBehaviour {
     }
 
     this.currentRes = new int[]{ PlayerPrefs.GetInt("screenWidth"), PlayerPrefs.GetInt("screenHeight") };
-    // Saved prefs give 0x0 on first run; OnSelectionChange applies whatever is selected.
+    // Without saved prefs the current screen size is selected; OnSelectionChange applies it.
+    if (!PlayerPrefs.HasKey("screenWidth") || !PlayerPrefs.HasKey("screenHeight")) {
+      this.currentRes = new int[]{ Screen.width, Screen.height };
+    }
     this.rezList.selection = this.currentRes[0] + "x" + this.currentRes[1];
     this.rezList.items = tmpList;
 

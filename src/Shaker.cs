@@ -40,12 +40,12 @@ public class Shaker : MonoBehaviour {
 			  }
 			}
 			
-	    // Checked before decay, so one last frame runs at zero amplitude and leaves targets at
-	    // rest.
+	    // Checked before decay, so one last frame runs at zero amplitude; Stop then puts targets
+	    // back at rest, without the fuzz.
 	    if (Mathf.Approximately(this.xAmp, 0.0f) && 
 	      Mathf.Approximately(this.yAmp, 0.0f) && 
 	      Mathf.Approximately(this.zAmp, 0.0f)) {
-	      this.isShaking = false;
+	      this.Stop();
 	    }
 	    
 	    // Each amplitude drops by decay per frame and is held at 0, e.g. 1.0 with decay 0.1 stops
@@ -95,6 +95,8 @@ public class Shaker : MonoBehaviour {
   }
 	
 	public void Shake() {
+    // A shake still running first puts its targets back, so the rest values below are not offset.
+    this.Stop();
     // Reset the counter
 	  this.counter = 0.0f;
 	  this.xAmp = this.xShakeAmplitude;

@@ -56,10 +56,10 @@ public class TextHilightEffect : MonoBehaviour
 		}
 		
 		// Stops only in an off phase, so the highlight is never left showing.
-		if( flashCount >= numberOfFlashes && !flash )	// When the flash count reaches the flash number ...
+		if( isFlashing && flashCount >= numberOfFlashes && !flash )	// When the flash count reaches the flash number ...
 		{
 			isFlashing = false;							// Turn off flashing
-			label.color = Color.white;
+			label.color = originalColor;				// back to the color saved at Play
 		}
 	}
 	

@@ -14,6 +14,8 @@ public class Tutorial : MonoBehaviour
 	public const int TUTORIAL_POWER_KEYS = 5;
 	public const int TUTORIAL_POWER_iOS = 6;
 	
+	private bool isExiting;
+	
 	public static Vector3 POSITION_LEFT
 	{
 		get{ return new Vector3(-5.27f, 1.53f, -4.1f); }
@@ -60,6 +62,9 @@ public class Tutorial : MonoBehaviour
 	
 	public void ExitScreen()
 	{
+		// Only the first call leaves; presses during the exit tween are ignored.
+		if( isExiting ) return;
+		isExiting = true;
 		// Relative move up 30 units, then the object destroys itself.
 		HOTween.To( transform, 0.3f, new TweenParms().Prop( "position",
 			new Vector3( 0, 30, 0 ), true ).OnComplete( CleanUp ) );

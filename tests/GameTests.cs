@@ -50,6 +50,11 @@ public class GameTests
 		Play.Do("r");
 		Play.Keys("dddddd");
 		Assert.Contains("#######a#", Play.View);
+		// A door made while the player already has its level opens.
+		Door made = (Object.Instantiate(Play.Game.doorPrefab, Vector3.zero, Quaternion.identity) as GameObject).GetComponent<Door>();
+		made.PowerLevel = 1;
+		Program.Run(0.1f);
+		Assert.Equal("door1_open", made.renderer.material.name);
 		Play.Do("s");
 		Assert.Contains("#######@#", Play.View);
 	}
@@ -379,15 +384,22 @@ public class GameTests
 		Assert.Null(GameObject.Find("HUD"));
 		Program.Run(0.3f);
 		Assert.NotNull(GameObject.Find("HUD"));
-		camera.GetComponent<Shaker>().Shake();
+		Shaker shaker = camera.GetComponent<Shaker>();
+		shaker.Shake();
 		Program.Run(0.1f);
 		Assert.NotEqual(rest, camera.position);
+		// Shaken again mid-shake and with fuzz, the camera still ends at rest.
+		shaker.fuzzyX = 0.2f;
+		shaker.Shake();
 		Program.Run(1);
 		Assert.Equal(rest, camera.position);
 
 		Play.Level(4, 1);
+		Play.Game.storedPowerCount.GetComponent<TextHilightEffect>().flashEffect = true;
 		Play.Do("d");
 		Play.Do("d", 1);
+		// The flash ends on the counter's own colour.
+		Assert.Equal(Color.yellow, Play.Game.storedPowerCount.color);
 		Assert.Equal(Color.yellow, Play.Player.evoEffect.startColor);
 		Assert.True(Play.Player.evoEffect.isPlaying);
 		Assert.Null(GameObject.FindGameObjectWithTag("Stored"));

@@ -131,6 +131,13 @@ public class MenuTests
 		Play.Do("click CreditsButton");
 		Assert.Contains("Resolutions: 1024x768, 1280x800, 1280x1024, 1920x1080   selected 1920x1080", Play.View);
 		Assert.Contains("Fullscreen on   Music off", Play.View);
+
+		// With no saved size, the current screen size is selected.
+		Play.Do("click Menu Button");
+		PlayerPrefs.DeleteAll();
+		Play.Do("click CreditsButton");
+		Assert.Contains("selected 1920x1080", Play.View);
+		Assert.Equal(1080, PlayerPrefs.GetInt("screenHeight"));
 	}
 
 	[Fact]
