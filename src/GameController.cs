@@ -173,10 +173,9 @@ public class GameController : MonoBehaviour {
 	
 	private void ClearMoveFlag()
 	{
-		bool allMoved = true;
 		// A teleporting player counts as still moving, which keeps Move from taking a new turn
 		// mid-teleport or during the timeout effect.
-		allMoved = !(player.IsMoving || player.isTeleporting);
+		bool allMoved = !(player.IsMoving || player.isTeleporting);
 		foreach (Enemy enemy in enemies)
 		{
 			allMoved = (enemy.IsMoving) ? false:allMoved;
@@ -307,11 +306,11 @@ public class GameController : MonoBehaviour {
 				{
 					if(level != 5)
 					{
-						globesCollected.text = power + "/" + 5.ToString();
+						globesCollected.text = power + "/5";
 					}
 					else
 					{
-						globesCollected.text = power + "/" + 4.ToString();
+						globesCollected.text = power + "/4";
 					}
 				}
 			}
@@ -439,10 +438,10 @@ public class GameController : MonoBehaviour {
 	{
 	    // Progress is stored per level under "chapter_level": 2 marks cleared, 1 unlocks, 0 is the
 	    // default for unseen keys.
-	    PlayerPrefs.SetInt(currentChapter + "_" + currentLevel, (int) 2);
+	    PlayerPrefs.SetInt(currentChapter + "_" + currentLevel, (int)LevelState.PLAYED);
 	    // Unlocks the next level only if it has no entry yet, so a cleared level is never set back
 	    // to 1; level 10 is the last in a world.
-	    if (currentLevel < 10 && PlayerPrefs.GetInt(currentChapter + "_" + (currentLevel+1)) == 0) PlayerPrefs.SetInt(currentChapter + "_" + (int)(currentLevel+1), (int) 1);
+	    if (currentLevel < 10 && PlayerPrefs.GetInt(currentChapter + "_" + (currentLevel+1)) == (int)LevelState.LOCKED) PlayerPrefs.SetInt(currentChapter + "_" + (currentLevel+1), (int)LevelState.UNLOCKED);
 		PlayerPrefs.Save();
 	    // Clearing world 5 level 10 ends the game; any other clear shows the dialog.
 	    if (currentChapter == 5 && currentLevel == 10) 
@@ -469,11 +468,11 @@ public class GameController : MonoBehaviour {
 		teleports = new List<Teleport>();
 		counter = 0;
 		// Levels load from Resources at "levels/ch{chapter}/level{level}".
-		TextAsset DAT = Resources.Load("levels/ch" + currentChapter + "/level" + currentLevel) as TextAsset;
-		StringReader reader = new StringReader(DAT.text);
+		TextAsset levelFile = Resources.Load("levels/ch" + currentChapter + "/level" + currentLevel) as TextAsset;
+		StringReader reader = new StringReader(levelFile.text);
 		string line;
 		
-		float xPos = 0 + originX;
+		float xPos = originX;
 		// Rows are laid from the top edge downward; each data row moves zPos one tile down before
 		// placing.
 		float zPos = levelHeight * zWidth + originZ;
@@ -491,7 +490,7 @@ public class GameController : MonoBehaviour {
 				if (line.Contains("Tile Layer 2"))
 				{
 					zPos = levelHeight * zWidth + originZ;
-					xPos = 0 + originX;
+					xPos = originX;
 					row = 0;
 				}
 				if (line.Contains("timed"))
@@ -505,7 +504,7 @@ public class GameController : MonoBehaviour {
 			else
 			{
 				string[] cells = line.Split(',');
-				xPos = 0 + originX;
+				xPos = originX;
 				row++;
 				zPos -= zWidth;
 				foreach(string cell in cells)
@@ -804,9 +803,7 @@ public class GameController : MonoBehaviour {
 		// index 1 (the smaller, minus one).
 		int xCentreIndx = Mathf.CeilToInt(row * divisor);
 		int yCentreIndx = Mathf.CeilToInt(col * divisor);
-		int x = xCentreIndx;
-		int y = yCentreIndx;
-		value = Mathf.Min(x,y);
+		value = Mathf.Min(xCentreIndx, yCentreIndx);
 		
 		eqFxDrivers[value-1].AddListener(go);
 	}

@@ -84,14 +84,14 @@ public class LevelSelectCube : MonoBehaviour {
 			//First level of every world always defaults to unlocked:
 			if(level == 1)
 			{
-				PlayerPrefs.SetInt(world + "_" + level, 1);
+				PlayerPrefs.SetInt(world + "_" + level, (int)LevelState.UNLOCKED);
 				LevelState =LevelState.UNLOCKED;
 			}
 			else
 			{
 				// Stored ints are cast straight to LevelState, so 0 and 1 must stay the LOCKED and
 				// UNLOCKED values.
-				PlayerPrefs.SetInt(world + "_" + level, 0);
+				PlayerPrefs.SetInt(world + "_" + level, (int)LevelState.LOCKED);
 				LevelState =LevelState.LOCKED;
 			}
 				
