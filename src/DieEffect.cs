@@ -66,7 +66,7 @@ public class DieEffect : MonoBehaviour {
     /// <summary>
     /// Fires the effect
     /// </summary>
-    public new void Play() {
+    public void Play() {
 
         if (!effectActive) {
             effectTimer = 0;

@@ -29,7 +29,7 @@ public class Door : MonoBehaviour {
             GameObject player = GameObject.FindGameObjectWithTag("Player");
             if (player != null)
                 playerRef = player.GetComponent<Player>();
-        } else if (playerRef != null) {
+        } else {
 
             if (playerRef.evolutionLevel >= PowerLevel && Locked)
                 Locked = false;

@@ -208,7 +208,7 @@ public class Enemy : MonoBehaviour {
         }
 
         // Stationary enemies still compute a destination but never start moving.
-        IsMoving = Type == EnemyType.STATIONARY ? false : true;
+        IsMoving = Type != EnemyType.STATIONARY;
 
     }
 

@@ -82,7 +82,7 @@ public class MenuManager : MonoBehaviour {
 		musicManager.GoToAndPlay(0);
 		// Mute is read after GoToAndPlay, so the track starts playing and then goes silent if mute
 		// is saved.
-		musicManager.Mute = PlayerPrefs.GetInt("mute")==1? true : false;
+		musicManager.Mute = PlayerPrefs.GetInt("mute")==1;
 		
 		
 		

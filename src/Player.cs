@@ -245,7 +245,7 @@ public class Player : MonoBehaviour {
     }
 
     // Only the four directions set IsMoving; FixedUpdate then finishes the move.
-    IsMoving = (m == MoveType.WAIT || m == MoveType.POWERUP ? false : true);
+    IsMoving = m != MoveType.WAIT && m != MoveType.POWERUP;
     if (!IsMoving) {
       EndMove();
     }
@@ -389,7 +389,7 @@ public class Player : MonoBehaviour {
           gameObject.BroadcastMessage("OnAntimatter", SendMessageOptions.DontRequireReceiver);
 
           // Each pickup flips antimatter on or off.
-          IsAntimatter = (IsAntimatter ? false : true);
+          IsAntimatter = !IsAntimatter;
           if (IsAntimatter) {
             this.audio.clip = antimatterStatusSFX;
             this.audio.Play();

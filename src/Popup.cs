@@ -28,7 +28,7 @@ public class Popup : MonoBehaviour {
 
     HOTween.To(transform, duration, new TweenParms()
       .Prop("localScale", destScale, true)
-      .OnComplete(new TweenDelegate.TweenCallback(OnComplete)));
+      .OnComplete(OnComplete));
 
     HOTween.To(renderer.material, duration, new TweenParms()
       .Prop("color", new Color(1,0,0,0))

@@ -50,9 +50,9 @@ public class Shaker : MonoBehaviour {
 	    
 	    // Each amplitude drops by decay per frame and is held at 0, e.g. 1.0 with decay 0.1 stops
 	    // after about 10 frames.
-	    this.xAmp = (this.xAmp - this.decay <= 0.0f ? 0.0f : this.xAmp -= this.decay);
-	    this.yAmp = (this.yAmp - this.decay <= 0.0f ? 0.0f : this.yAmp -= this.decay);
-	    this.zAmp = (this.zAmp - this.decay <= 0.0f ? 0.0f : this.zAmp -= this.decay);
+	    this.xAmp = (this.xAmp - this.decay <= 0.0f ? 0.0f : this.xAmp - this.decay);
+	    this.yAmp = (this.yAmp - this.decay <= 0.0f ? 0.0f : this.yAmp - this.decay);
+	    this.zAmp = (this.zAmp - this.decay <= 0.0f ? 0.0f : this.zAmp - this.decay);
 	    this.counter += this.occilations;
 	  }
 	}

@@ -47,7 +47,7 @@ public class TextHilightEffect : MonoBehaviour
 				if( flash )						// if the toggle is on ...
 				{
 					flashCount++;
-					label.color = (flash) ? flashColor : originalColor;		// hilight text or return to original color
+					label.color = flashColor;		// hilight text
 				}
 				else
 					label.color = originalColor;	// return to original color
