@@ -60,7 +60,7 @@ public class Exit : MonoBehaviour {
                     0.5f,
                     new TweenParms()
                     .Prop("localScale", new Vector3(0, 3, 0), true)
-                    .OnComplete(OnComplete2)
+                    .OnComplete(OnStretchComplete)
                 );
 
             }
@@ -69,7 +69,7 @@ public class Exit : MonoBehaviour {
 
     }
 
-    private void OnComplete2() {
+    private void OnStretchComplete() {
         Camera.main.GetComponent<CameraFlash>().flashColor = Color.white;
         Camera.main.GetComponent<CameraFlash>().Flash();
         Camera.main.GetComponent<Shaker>().Shake();

@@ -6,12 +6,12 @@ public class HasteEffect : MonoBehaviour {
 	public GameObject playerGhostPrefab;
 	public float spawnRate;
 	
-	private Player p;
+	private Player player;
 	private float counter;
 	
 	void Start () 
 	{
-		p = GetComponent<Player>();
+		player = GetComponent<Player>();
 		counter = 0;
 	}
 	
@@ -19,7 +19,7 @@ public class HasteEffect : MonoBehaviour {
 	{
 		// The counter only builds while hasted and moving; any pause resets it, so a ghost needs
 		// spawnRate seconds of unbroken movement.
-		if(p.IsHasted && p.IsMoving)
+		if(player.IsHasted && player.IsMoving)
 		{
 			counter+=Time.deltaTime;
 			// Strictly greater, so a ghost spawns on the first frame after spawnRate seconds have

@@ -8,7 +8,7 @@ public class LogoElement : MonoBehaviour
 	public bool autoPlay;
 	
 	//private stuff
-	private Mesh m;
+	private Mesh mesh;
 	private Color32[] colors;
 	private Sequence spectralSequence;
 	
@@ -48,8 +48,8 @@ public class LogoElement : MonoBehaviour
 	{
 		// The mesh and colour buffer are fetched only once the delay has passed, because
 		// UpdateMesh needs both.
-		m = GetComponent<MeshFilter>().mesh;
-		colors = new Color32[m.vertices.Length];
+		mesh = GetComponent<MeshFilter>().mesh;
+		colors = new Color32[mesh.vertices.Length];
 
 		spectralSequence = new Sequence(new SequenceParms()
                     .AutoKill(false)
@@ -63,14 +63,14 @@ public class LogoElement : MonoBehaviour
 		Tweener colorC = HOTween.To (this, cycleSpeed/6f, new TweenParms().Pause().Prop("currentColor", Color.green));
 		Tweener colorD = HOTween.To (this, cycleSpeed/6f, new TweenParms().Pause().Prop("currentColor", Color.blue));
 		Tweener colorE = HOTween.To (this, cycleSpeed/6f, new TweenParms().Pause().Prop("currentColor", new Color(0.5f, 0.0f, 0.83f)));
-		Tweener colorf = HOTween.To (this, cycleSpeed/6f, new TweenParms().Pause().Prop("currentColor", Color.white));
+		Tweener colorF = HOTween.To (this, cycleSpeed/6f, new TweenParms().Pause().Prop("currentColor", Color.white));
 		
 		spectralSequence.Append(colorA);
 		spectralSequence.Append(colorB);
 		spectralSequence.Append(colorC);
 		spectralSequence.Append(colorD);
 		spectralSequence.Append(colorE);
-		spectralSequence.Append(colorf);
+		spectralSequence.Append(colorF);
 		
 		spectralSequence.Play();
 	}
@@ -85,7 +85,7 @@ public class LogoElement : MonoBehaviour
 			colors[i] = currentColor;
 		}
 		
-		m.colors32 = colors;
+		mesh.colors32 = colors;
 	}
 	
 }

@@ -312,8 +312,8 @@ public class Player : MonoBehaviour {
           Instantiate(pickupEffect, gameObject.transform.position, Quaternion.identity);
           gameObject.BroadcastMessage("OnPowerUp", currentColor, SendMessageOptions.DontRequireReceiver);
 
-          GameObject instance = Instantiate(popupPrefab, transform.position - new Vector3(1,0,0), Quaternion.identity) as GameObject;
-          instance.GetComponent<Popup>().Animate(PopupType.POWER);
+          GameObject popup = Instantiate(popupPrefab, transform.position - new Vector3(1,0,0), Quaternion.identity) as GameObject;
+          popup.GetComponent<Popup>().Animate(PopupType.POWER);
         break;
 
         case "Door":
@@ -346,9 +346,9 @@ public class Player : MonoBehaviour {
           this.audio.Play();
           this.Haste(other.gameObject.GetComponent<Haste>().duration);
           Destroy(other.gameObject, 0.2f);
-          GameObject instance1 = Instantiate(statusEffect, transform.position, Quaternion.identity) as GameObject;
-          instance1.transform.parent = transform;
-          instance1.renderer.material.color = Color.red;
+          GameObject hasteStatus = Instantiate(statusEffect, transform.position, Quaternion.identity) as GameObject;
+          hasteStatus.transform.parent = transform;
+          hasteStatus.renderer.material.color = Color.red;
 
           if(IsAntimatter) {
             Kill();
@@ -364,9 +364,9 @@ public class Player : MonoBehaviour {
           if(IsAntimatter) {
             Kill();
           }
-          GameObject instance2 = Instantiate(statusEffect, transform.position, Quaternion.identity) as GameObject;
-          instance2.transform.parent = transform;
-          instance2.renderer.material.color = Color.cyan;
+          GameObject ghostStatus = Instantiate(statusEffect, transform.position, Quaternion.identity) as GameObject;
+          ghostStatus.transform.parent = transform;
+          ghostStatus.renderer.material.color = Color.cyan;
         break;
 
         case "Stored":
@@ -376,9 +376,9 @@ public class Player : MonoBehaviour {
           storedPowerUps++;
           other.gameObject.GetComponent<StoredPowerEffect>().enabled = true;
           Destroy(other.gameObject, 0.2f);
-          GameObject instance3 = Instantiate(statusEffect, transform.position, Quaternion.identity) as GameObject;
-          instance3.transform.parent = transform;
-          instance3.renderer.material.color = Color.yellow;
+          GameObject storedStatus = Instantiate(statusEffect, transform.position, Quaternion.identity) as GameObject;
+          storedStatus.transform.parent = transform;
+          storedStatus.renderer.material.color = Color.yellow;
 
           if(IsAntimatter) {
             Kill();
@@ -396,9 +396,9 @@ public class Player : MonoBehaviour {
           }
           
           Destroy(other.gameObject, 0.2f);
-          GameObject instance4 = Instantiate(statusEffect, transform.position, Quaternion.identity) as GameObject;
-          instance4.transform.parent = transform;
-          instance4.renderer.material.color = Color.white;
+          GameObject antimatterStatus = Instantiate(statusEffect, transform.position, Quaternion.identity) as GameObject;
+          antimatterStatus.transform.parent = transform;
+          antimatterStatus.renderer.material.color = Color.white;
         break;
 
         case "Teleport":

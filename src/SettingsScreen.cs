@@ -72,9 +72,9 @@ public class SettingsScreen : MonoBehaviour {
   }
 
   public void OnSelectionChange() {
-    string newRec = this.rezList.selection;
+    string newRes = this.rezList.selection;
 
-    string[] parts = newRec.Split(new char[]{'x'});
+    string[] parts = newRes.Split(new char[]{'x'});
     // Parses "WxH"; a selection without an x throws here.
     this.currentRes = new int[]{ System.Convert.ToInt32(parts[0]), System.Convert.ToInt32(parts[1]) };
     Screen.SetResolution(this.currentRes[0], this.currentRes[1], this.fullscreen.isChecked);

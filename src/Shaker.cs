@@ -27,10 +27,10 @@ public class Shaker : MonoBehaviour {
 	void Update() {
 	  if (isShaking){
 	    for(int i = 0; i < this.targets.Length; i++) {
-			  Vector3 restPos = this.type == ShakeType.POSITION ? this.restPos[i] : this.restRot[i];
-			  float x = restPos.x + (this.xAmp + Random.Range(-this.fuzzyX, this.fuzzyX))*Mathf.Sin(this.counter);
-			  float y = restPos.y + (this.yAmp + Random.Range(-this.fuzzyY, this.fuzzyY))*Mathf.Sin(this.counter);
-			  float z = restPos.z + (this.zAmp + Random.Range(-this.fuzzyZ, this.fuzzyZ))*Mathf.Sin(this.counter);
+			  Vector3 rest = this.type == ShakeType.POSITION ? this.restPos[i] : this.restRot[i];
+			  float x = rest.x + (this.xAmp + Random.Range(-this.fuzzyX, this.fuzzyX))*Mathf.Sin(this.counter);
+			  float y = rest.y + (this.yAmp + Random.Range(-this.fuzzyY, this.fuzzyY))*Mathf.Sin(this.counter);
+			  float z = rest.z + (this.zAmp + Random.Range(-this.fuzzyZ, this.fuzzyZ))*Mathf.Sin(this.counter);
 			
 			  if (this.type == ShakeType.POSITION) {
 			    this.targets[i].transform.position = new Vector3(x,y,z); 

@@ -24,12 +24,12 @@ public class TeleportEffect : MonoBehaviour
 		 // Snap to the destination's x and z at height 30, so the descent mirrors the rise.
 		 gameObject.transform.position = new Vector3( destinationPosition.x, 30, destinationPosition.z );
 		 HOTween.To( gameObject.transform, 0.2f, new TweenParms().Prop( "position", destinationPosition )
-           .OnComplete( OnComplete2 ) );
+           .OnComplete( OnDropComplete ) );
 		HOTween.To( gameObject.transform, 0.2f, new TweenParms().Prop( "localScale", Vector3.one ) );
      }
 	
 	// Set the teleport lock to false
-	private void OnComplete2()
+	private void OnDropComplete()
 	{
  		// Needs a Player component on this object; the player stays locked until the descent ends.
  		GetComponent<Player>().isTeleporting = false;
