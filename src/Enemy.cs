@@ -12,7 +12,6 @@ public class Enemy : MonoBehaviour {
 
     private int level;
     private Color currentColor;
-    private EnemyType type;
     private SquashStretch moveAnim;
 
     public Directions currentDir;

@@ -57,8 +57,6 @@ public class GUIManager : MonoBehaviour {
     private float indicatorSize;
     private float buttonSize;
 
-    private string dialogTitle;
-
     private Vector3 dialogTextResetLocalScale;
     private Vector3 dialogBorderResetLocalScale;
 

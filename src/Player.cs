@@ -94,7 +94,6 @@ public class Player : MonoBehaviour {
     get; set;
   }
 
-  bool isDying;
   bool isAntimatter;
   Enemy isInsideEnemy;
   int storedPowerUps;

@@ -6,7 +6,6 @@ public class VisualiserListener : MonoBehaviour
     public int samples;
 	public FFTWindow window;
 	
-	private float[] currentBuckets;
 	public float[] CurrentBuckets
 	{
 		get; private set;
